@@ -409,6 +409,7 @@ public class PlayUI : MonoBehaviour
 		{
 			RccCam.SetActive(false);
 			OrbitCam.SetActive(true);
+			StartCoroutine("CamInstruction");
 			IsOrbitCamOn =true;
 		}
 		else
