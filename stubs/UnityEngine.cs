@@ -38,11 +38,13 @@ namespace UnityEngine
 			decimal end = realTime + seconds;
 			while (true)
 			{
-				decimal scale = (decimal)Time.timeScale;
-				Coroutine next = coroutines.OrderBy(c => c.due).FirstOrDefault();
-				if (next == null || realTime + (next.due - scaledTime) / scale > end)
+				Coroutine next = coroutines.MinBy(c => c.due);
+				if (next == null)
 					break;
-				realTime += (next.due - scaledTime) / scale;
+				decimal wait = (next.due - scaledTime) / (decimal)Time.timeScale;
+				if (realTime + wait > end)
+					break;
+				realTime += wait;
 				scaledTime = next.due;
 				next.Resume();
 			}

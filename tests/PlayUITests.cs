@@ -86,9 +86,14 @@ public class PlayUITests
 		Assert.True(GameObject.Find("Truck").transform.Find("Rain").gameObject.activeSelf);
 		Assert.Equal((ui.RainSky, 0.3f, ui.ThunderSound), (RenderSettings.skybox, ui.DirLight.intensity, sky.lastPlayed));
 		foreach ((string seconds, float intensity) in new[] { ("2.9", 0.3f), ("0.1", 1.2f), ("0.3", 1f), ("0.3", 0.5f), ("0.3", 1.5f), ("0.3", 0.3f) })
-			Assert.Equal(intensity, scene.Step(seconds).ui.DirLight.intensity);
-		Assert.Equal(ui.RainSound, scene.Step("14.9").ui.DirLight.GetComponent<AudioSource>().lastPlayed);
-		Assert.Equal(ui.ThunderSound, scene.Step("0.1").ui.DirLight.GetComponent<AudioSource>().lastPlayed);
+		{
+			scene.Step(seconds);
+			Assert.Equal(intensity, ui.DirLight.intensity);
+		}
+		scene.Step("14.9");
+		Assert.Equal(ui.RainSound, sky.lastPlayed);
+		scene.Step("0.1");
+		Assert.Equal(ui.ThunderSound, sky.lastPlayed);
 	}
 
 	[Fact]
