@@ -288,7 +288,7 @@ public class PlayUI : MonoBehaviour
 		for (int i = 0; i < SnowTex.Length; i++)
 		{
 			splatPt[i] = new SplatPrototype();
-			splatPt[i].texture = SnowTex[i] as Texture2D;
+			splatPt[i].texture = SnowTex[i];
 		}
 		// trn.terrainData and RoadMat are assets, so in the editor these changes alter the assets
 		// themselves and remain after play mode ends.
