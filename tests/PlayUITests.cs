@@ -5,7 +5,7 @@ using Xunit;
 // PlayUI, the engine stand-in, RCC_Settings and AdsScript keep static state: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The jobs of PlayUI, each run as the example runs it: a fresh start, then steps.</summary>
+/// <summary>What PlayUI does, each run as the example runs it: a fresh start, then steps.</summary>
 public class PlayUITests
 {
 	static GamePlayScene Run(int level, params string[] steps)
